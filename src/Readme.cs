@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+
+public class Readme : ScriptableObject
+{
+    public Texture2D icon;
+    public string title;
+    public Section[] sections;
+    public bool loadedLayout;
+
+    /// <summary>
+    /// Serializable, so each section is stored inside the readme asset.
+    /// </summary>
+    [Serializable]
+    public class Section
+    {
+        public string heading, text, linkText, url;
+    }
+}
