@@ -11,7 +11,7 @@ public class AirBubble : Collectible
             // Adds 30 air and 5 score. The collider must also carry PlayerBubbleScript, because
             // only PlayerEffects is checked before this call.
             c.gameObject.GetComponent<PlayerBubbleScript>().changeAir(30);
-            if (GameManager.Instance != null) GameManager.Instance.AddScore(5);
+            if (NewGameManager.Instance != null) NewGameManager.Instance.AddScore(5);
             Destroy(gameObject);
             return;
         }

@@ -22,18 +22,15 @@ public class NewSceneAdviser : MonoBehaviour
     }
     public void RestartGame()
     {
-        // This only saves through GameManager, not NewGameManager.
-        if (GameManager.Instance != null) GameManager.Instance.SaveHighScore();
+        if (NewGameManager.Instance != null) NewGameManager.Instance.SaveHighScore();
         StartCoroutine(RestartGameRoutine());
     }
 
     private System.Collections.IEnumerator RestartGameRoutine()
     {
-        // Nothing reloads without a GameManager, so in NewGameManager-only scenes the R key does
-        // nothing here.
-        if (GameManager.Instance != null)
+        if (NewGameManager.Instance != null)
         {
-            GameManager.Instance.ResetGameState();
+            NewGameManager.Instance.ResetGameState();
             SceneManager.LoadScene("GameScene");
         }
         yield return null;

@@ -32,7 +32,7 @@ public class SpawnerScript : MonoBehaviour
     {
         // The countdown only runs during play once the score reaches minScore, so time spent
         // elsewhere never brings a spawn closer.
-        if (NewGameManager.Instance.gameState == GameState.Play && NewGameManager.Instance.score >= minScore)
+        if (NewGameManager.Instance.gameState == NewGameManager.GameState.Playing && NewGameManager.Instance.score >= minScore)
         {
             spawnTimer -= Time.deltaTime;
 
