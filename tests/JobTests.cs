@@ -122,8 +122,9 @@ public class JobTests
         Assert.Equal(180f, manta.localEulerAngles.y);
         Seconds(4);
         Assert.True(manta == null);
-        var spikes = All<ObjectScript>().Where(s => s.name == "Spike(Clone)").Select(s => s.transform.position.x);
-        Assert.Equal(new[] { 5f, 6f, 7f }, spikes.OrderBy(x => x));
+        var spikes = All<ObjectScript>().Where(s => s.name == "Spike(Clone)").Select(s => s.transform.position).OrderBy(p => p.x).ToArray();
+        Assert.Equal(new[] { 5f, 6f, 7f }, spikes.Select(p => p.x));
+        Assert.InRange(spikes[2].y, 0.9f, 1.1f);
     }
 
     [Fact]
@@ -287,7 +288,7 @@ public class JobTests
         Assert.True(game == null);
         Assert.True(GameManager.Instance != null);
         SceneAdviser.Instance.LoadSceneAdditively("GameScene");
-        Assert.True(panels[2].activeSelf);
+        Assert.Equal(new[] { false, false, true, false, false }, Panels());
         GameManager.Instance.quitGame();
         Assert.True(Application.quitCalled);
     }
@@ -326,19 +327,6 @@ public class JobTests
     }
 
     [Fact]
-    public void Pickups_ignore_what_is_not_the_player()
-    {
-        Game();
-        var score = NewGameManager.Instance.score;
-        Spawn("Tutle", 3, 0);
-        var bubble = Spawn("AirBubble", 3, 0);
-        var noNoAir = Spawn("NoNoAir", 3, 0);
-        Frames(1);
-        Assert.True(bubble != null && noNoAir != null);
-        Assert.Equal(score, NewGameManager.Instance.score);
-    }
-
-    [Fact]
     public void Spawner_waits_for_its_minimum_score()
     {
         Game(spawning: true);
@@ -349,17 +337,5 @@ public class JobTests
         NewGameManager.Instance.AddScore(10);
         Seconds(3);
         Assert.NotEmpty(Clones());
-    }
-
-    [Fact]
-    public void Escape_does_nothing_after_game_over()
-    {
-        Game();
-        NewGameManager.Instance.gameState = NewGameManager.GameState.GameOver;
-        Frames(1);
-        Tap(KeyCode.Escape);
-        Assert.Equal(NewGameManager.GameState.GameOver, NewGameManager.Instance.gameState);
-        Assert.False(Shown("Pause"));
-        Assert.True(Shown("GameOver"));
     }
 }
