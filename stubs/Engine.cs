@@ -31,13 +31,13 @@ namespace UnityEngine
         public static GameObject Prefab(string name) => new GameObject(name, false);
 
         // Sets a field by name, as loading a scene fills [SerializeField] fields.
-        public static T Set<T>(this T target, string field, object value)
+        public static T Set<T>(this T component, string field, object value)
         {
-            Fields(target.GetType()).First(f => f.Name == field).SetValue(target, value);
-            return target;
+            Fields(component.GetType()).First(f => f.Name == field).SetValue(component, value);
+            return component;
         }
 
-        // Clears every object, scene, key, pref and setting, for a new run in the same process.
+        // Clears every object, scene, key and pref, and time, gravity and quit, for a new run in the same process.
         public static void Reset()
         {
             objects.ToList().ForEach(Remove);
