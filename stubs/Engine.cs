@@ -149,7 +149,7 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Behaviours() => objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
-        static bool Live(MonoBehaviour m) => m.enabled && !m.doomed && m.gameObject.active && !m.gameObject.doomed && !m.destroyed;
+        static bool Live(MonoBehaviour m) => m.enabled && !m.doomed && m.gameObject.active && !m.gameObject.doomed;
 
         // Finds a message by name, private or public, on the class or a base class.
         static void Call(MonoBehaviour m, string message, params object[] args)
