@@ -46,6 +46,7 @@ public class GameManager : MonoBehaviour
     {
         Time.timeScale = 1f;
         score = 0;
+        prevScore = 0;
         Physics.gravity = new Vector3(0f, -1f, 0);
         gravityMult = 0;
         gameActive = true;

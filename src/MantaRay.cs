@@ -22,8 +22,8 @@ public class MantaRay : EnemyBase
 
     public override void Move()
     {
-        // The vertical offset comes from global time, so every manta ray bobs in phase. It is
-        // added to the position each frame, so it adds up over time.
+        // The vertical offset comes from global time, so every manta ray bobs in phase around the
+        // height it started at.
         float newY = Mathf.Sin(Time.time * frequency) * amplitude;
         float newX = speed * Time.deltaTime * (movingRight ? 1 : -1);
 
@@ -41,7 +41,7 @@ public class MantaRay : EnemyBase
             transform.localEulerAngles = new Vector3(0f, 0f, 0f);
         }
 
-        transform.position += new Vector3(newX, newY, 0);
+        transform.position = new Vector3(transform.position.x + newX, startPos.y + newY, transform.position.z);
 
         // The ray is destroyed once it passes x=±11 on the side it is heading to.
         if (movingRight && transform.position.x >= 11)

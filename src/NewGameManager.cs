@@ -59,6 +59,7 @@ public class NewGameManager : MonoBehaviour
             // Keeps the first pause menu as the default. Entering Paused restores it, which undoes
             // any submenu set by SwitchPauseMenu.
             defPMenu = pauseMenu;
+            prevPMenu = pauseMenu;
         }
     }
     void Update()

@@ -9,6 +9,7 @@ public class SceneAdviser : MonoBehaviour
     private GameObject[] menus;
 
     public static SceneAdviser Instance { get; private set; }
+    static bool restarting;
 
     void Awake()
     {
@@ -25,6 +26,12 @@ public class SceneAdviser : MonoBehaviour
         // Registers with GameManager, which requires GameManager's Awake to have set Instance
         // first.
         GameManager.Instance.getSceneManager(this);
+        if (restarting)
+        {
+            restarting = false;
+            GameManager.Instance.startGame();
+            ActivatePanel(1);
+        }
     }
 
     public void ActivatePanel(int index)
@@ -52,11 +59,10 @@ public class SceneAdviser : MonoBehaviour
     private IEnumerator RestartGameRoutine()
     {
         GameManager.Instance.ResetGameState();
-        // LoadScene finishes at the end of the frame, so the calls below run against the scene
-        // that is being unloaded.
+        // LoadScene finishes in the next frame and unloads this object, so the reloaded scene's
+        // SceneAdviser starts the game and shows panel 1 in its Start.
         SceneManager.LoadScene("GameScene");
-        GameManager.Instance.startGame();
-        ActivatePanel(1);
+        restarting = true;
         yield return null;
 
 

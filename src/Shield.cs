@@ -32,13 +32,6 @@ public class Shield : MonoBehaviour
 
     void Update()
     {
-        // HandleShieldActivation and the input block below both add deltaTime, so the 0.5s hold
-        // threshold is reached after about 0.25s of holding.
-        HandleShieldActivation();
-        // Regen runs once here and again in the block below, so the effective regen rate is
-        // doubled.
-        RegenerateShield();
-
         if (Input.touchCount > 0 || Input.GetKey(KeyCode.Space))
         {
             touchHoldTime += Time.deltaTime;
@@ -55,13 +48,13 @@ public class Shield : MonoBehaviour
             DeactivateShield();
         }
 
-        if (!isShieldActive && !shieldDepleted && currentShieldDuration < maxShieldDuration)
+        if (!isShieldActive && currentShieldDuration < maxShieldDuration)
         {
             currentShieldDuration += shieldRegenRate * Time.deltaTime;
             currentShieldDuration = Mathf.Clamp(currentShieldDuration, 0, maxShieldDuration);
             UpdateShieldUI();
 
-            // isRegenComplete is never reset, so this branch runs only once per Shield.
+            // isRegenComplete is reset on each depletion, so this branch runs once per recharge.
             if (currentShieldDuration >= maxShieldDuration && !isRegenComplete)
             {
                 isRegenComplete = true;
@@ -94,7 +87,7 @@ public class Shield : MonoBehaviour
 
     void RegenerateShield()
     {
-        if (!isShieldActive && !shieldDepleted && currentShieldDuration < maxShieldDuration)
+        if (!isShieldActive && currentShieldDuration < maxShieldDuration)
         {
             currentShieldDuration += shieldRegenRate * Time.deltaTime;
             currentShieldDuration = Mathf.Clamp(currentShieldDuration, 0, maxShieldDuration);
@@ -128,6 +121,7 @@ public class Shield : MonoBehaviour
         // starts another 2s clear coroutine.
         if (currentShieldDuration <= 0)
         {
+            shieldexpired.gameObject.SetActive(true);
             shieldexpired.text = "Shield ran out, Cannot activate shield.";
 
             StartCoroutine(ClearShieldExpiredMessage());
@@ -140,7 +134,7 @@ public class Shield : MonoBehaviour
         yield return new WaitForSeconds(2f);
         shieldexpired.text = "";
 
-        // This hides the text object itself, and the shown code never turns it back on.
+        // This hides the text object itself until the next message turns it back on.
         shieldexpired.gameObject.SetActive(false);
     }
 
@@ -150,7 +144,7 @@ public class Shield : MonoBehaviour
         if (isShieldActive)
         {
             // Each hit costs shieldDecayOnHit. Reaching 0 sets shieldDepleted, which blocks
-            // activation and regen in this script.
+            // activation until regen fills the shield again.
             currentShieldDuration -= shieldDecayOnHit;
             currentShieldDuration = Mathf.Clamp(currentShieldDuration, 0, maxShieldDuration);
             UpdateShieldUI();
@@ -158,6 +152,7 @@ public class Shield : MonoBehaviour
             if (currentShieldDuration <= 0)
             {
                 shieldDepleted = true;
+                isRegenComplete = false;
                 DeactivateShield();
             }
         }

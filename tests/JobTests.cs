@@ -81,7 +81,9 @@ public class JobTests
         Game();
         var shield = Shield.Instance;
         Input.Hold(KeyCode.Space);
-        Seconds(0.3f);
+        Seconds(0.4f);
+        Assert.False(shield.isShieldActive);
+        Seconds(0.2f);
         Assert.True(shield.isShieldActive);
         Assert.True(shield.shieldVisual.activeSelf);
         var hit = new GameObject("Hit") { tag = "Shield" };
@@ -92,10 +94,11 @@ public class JobTests
         Frames(1);
         Assert.False(shield.shieldVisual.activeSelf);
         Seconds(0.5f);
-        Assert.InRange(shield.shieldBar.fillAmount, 0.7f, 0.9f);
+        Assert.Equal(0.7f, shield.shieldBar.fillAmount, 2);
+        Seconds(1.6f);
 
         Input.Hold(KeyCode.Space);
-        Seconds(0.3f);
+        Seconds(0.6f);
         for (int i = 0; i < 3; i++) shield.HandleShieldHit();
         Assert.Equal(0, shield.shieldBar.fillAmount);
         Assert.Equal("Shield ran out, Cannot activate shield.", shield.shieldexpired.text);
@@ -105,6 +108,8 @@ public class JobTests
         Input.Hold(KeyCode.Space);
         Seconds(1);
         Assert.False(shield.isShieldActive);
+        Seconds(2.2f);
+        Assert.True(shield.isShieldActive);
     }
 
     [Fact]
@@ -119,6 +124,7 @@ public class JobTests
         Assert.Equal(3f, jellyfish.position.y, 1);
         Assert.Equal(4f, turtle.position.x, 1);
         Assert.Equal(-5.9f, manta.position.x, 1);
+        Assert.InRange(manta.position.y, 1, 5);
         Assert.Equal(180f, manta.localEulerAngles.y);
         Seconds(4);
         Assert.True(manta == null);
@@ -286,7 +292,8 @@ public class JobTests
         Tap(KeyCode.R);
         Frames(1);
         Assert.True(game == null);
-        Assert.True(GameManager.Instance != null);
+        Assert.True(GameManager.Instance.gameStarted);
+        Assert.Equal(new[] { false, true, false, false, false }, Panels());
         SceneAdviser.Instance.LoadSceneAdditively("GameScene");
         Assert.Equal(new[] { false, false, true, false, false }, Panels());
         GameManager.Instance.quitGame();
