@@ -32,36 +32,8 @@ public class Shield : MonoBehaviour
 
     void Update()
     {
-        if (Input.touchCount > 0 || Input.GetKey(KeyCode.Space))
-        {
-            touchHoldTime += Time.deltaTime;
-            if (touchHoldTime >= shieldActivationTime && !shieldDepleted)
-            {
-                ActivateShield();
-            }
-        }
-        else
-        {
-            touchHoldTime = 0;
-            // Deactivates on release even when depleted, unlike HandleShieldActivation, which
-            // keeps the depleted case apart.
-            DeactivateShield();
-        }
-
-        if (!isShieldActive && currentShieldDuration < maxShieldDuration)
-        {
-            currentShieldDuration += shieldRegenRate * Time.deltaTime;
-            currentShieldDuration = Mathf.Clamp(currentShieldDuration, 0, maxShieldDuration);
-            UpdateShieldUI();
-
-            // isRegenComplete is reset on each depletion, so this branch runs once per recharge.
-            if (currentShieldDuration >= maxShieldDuration && !isRegenComplete)
-            {
-                isRegenComplete = true;
-                shieldDepleted = false;
-                shieldexpired.text = "";
-            }
-        }
+        HandleShieldActivation();
+        RegenerateShield();
     }
 
     void HandleShieldActivation()
