@@ -44,16 +44,16 @@ public class CanvasManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides every menu in the array and then shows only the menu at index uwu, which must be in
+    /// Hides every menu in the array and then shows only the menu at index, which must be in
     /// range.
     /// </summary>
-    public void ActivateMenu(int uwu)
+    public void ActivateMenu(int index)
     {
         for (int i = 0; i < menus.Length; i++)
         {
             menus[i].SetActive(false);
         }
-        menus[uwu].SetActive(true);
+        menus[index].SetActive(true);
     }
 
     public void ChangeGraphicsQuality()
