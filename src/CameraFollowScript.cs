@@ -14,7 +14,7 @@ public class CameraFollowScript : MonoBehaviour
 
         // Dividing by denominator makes the camera move only part of the target's distance from
         // the origin; with 2, a target at x=4 gives x=2.
-        Vector3 targetPos = (target.position + Vector3.zero) / denominator;
+        Vector3 targetPos = target.position / denominator;
         // Lerping with speed*deltaTime gives an eased follow rather than a hard snap.
         Vector3 newPos = Vector3.Lerp(transform.position, targetPos + offset, speed * Time.deltaTime);
         transform.position = newPos;

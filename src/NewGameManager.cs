@@ -98,7 +98,7 @@ public class NewGameManager : MonoBehaviour
         {
             NewSceneAdviser.Instance.RestartGame();
         }
-        else if (Input.GetKeyDown(KeyCode.Escape) && !(gameState == GameState.GameOver))
+        else if (Input.GetKeyDown(KeyCode.Escape) && gameState != GameState.GameOver)
         {
             if (gameState == GameState.Paused)
             {

@@ -40,7 +40,7 @@ public class PlayerBubbleScript : MonoBehaviour
         currAir -= Time.deltaTime * airMult;
 
         // hasAir is false at 0 or below, which starts the lose timer.
-        hasAir = (currAir > 0 ? true : false);
+        hasAir = currAir > 0;
 
         if (!hasAir)
         {

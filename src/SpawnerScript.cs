@@ -16,11 +16,6 @@ public class SpawnerScript : MonoBehaviour
     [SerializeField] private int minScore;
 
 
-    private void Awake()
-    {
-        GameManager gameManager = GameManager.Instance;
-    }
-
     void Start()
     {
         resetTimer();
